@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 
 using Sherpa.SherpaBSTier;
-using Topos.SherpaExceptions;
+using Welbeto.WelbetoExceptions;
 
 namespace RalnoLix.Data
 {

@@ -5,9 +5,9 @@ using System.IO;
 using Sherpa.BSTierInterface;
 using Sherpa.SherpaBSTier;
 
-using Topos.TPDataTier;
-using Topos.ToposExceptions;
-using Topos.BSTierTypes;
+using Welbeto.TPDataTier;
+using Welbeto.WelbetoExceptions;
+using Welbeto.BSTierTypes;
 
 namespace RalnoLix.Data
 {
@@ -16,7 +16,7 @@ namespace RalnoLix.Data
     /// </summary>
     public class BSTExportOracle : BSTier, IAux, IAuxProvider, IBstAddInProviderSupplied
 	{
-		private ProviderToposOracle mProviderExport = null;
+		private ProviderWelbetoOracle mProviderExport = null;
         private TableExportOracleUC mExportUC = null;
         private OraclDataSourceUC mOracleDataSourceUC = null;
 		protected ISetupParams mISetupParams = null;
@@ -47,7 +47,7 @@ namespace RalnoLix.Data
 
 		protected override void EstablishDataTiers() 
 		{
-			mProviderExport = ProviderRef as ProviderToposOracle;
+			mProviderExport = ProviderRef as ProviderWelbetoOracle;
 		}
 
 		protected override IBSTierSetup InvokeBSTierSetup()
@@ -113,9 +113,9 @@ namespace RalnoLix.Data
 		//-----------------------------------------------------------------------
 		// Wrapped provider functionality
 		//-----------------------------------------------------------------------
-		public override void EstablishProvider(Topos.TPDBConnection.DBConnection dbCon)
+		public override void EstablishProvider(Welbeto.TPDBConnection.DBConnection dbCon)
 		{
-			mProviderExport = new ProviderToposOracle();
+			mProviderExport = new ProviderWelbetoOracle();
 
 			if (mProviderExport == null)
 			{
@@ -129,7 +129,7 @@ namespace RalnoLix.Data
         }
 
         //-----------------------------------------------------------------------
-        public Topos.TPDBConnection.DBConnection GetNewConnection()
+        public Welbeto.TPDBConnection.DBConnection GetNewConnection()
         {
             // The connection created here must stay the type that GetConnectionType reports.
             return new DBConOracle();
@@ -149,11 +149,11 @@ namespace RalnoLix.Data
             return aipInfo;
         }
 
-        public override Topos.DatabaseTypes.ProviderType[] GetProviderList()
+        public override Welbeto.DatabaseTypes.ProviderType[] GetProviderList()
         {
-            Topos.DatabaseTypes.ProviderType[] arProvider = new Topos.DatabaseTypes.ProviderType[1];
+            Welbeto.DatabaseTypes.ProviderType[] arProvider = new Welbeto.DatabaseTypes.ProviderType[1];
             // Only the OLE DB provider type is offered.
-            arProvider[0] = Topos.DatabaseTypes.ProviderType.Ole;
+            arProvider[0] = Welbeto.DatabaseTypes.ProviderType.Ole;
             return arProvider;
         }
 
@@ -166,7 +166,7 @@ namespace RalnoLix.Data
             {
                 igen.TestConnection();
             }
-            catch (Topos.TPDataTier.DataTierException dtEx)
+            catch (Welbeto.TPDataTier.DataTierException dtEx)
             {
                 throw new BSTierException(dtEx.Message);
             }

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 
-using Topos.TPDataTier;
+using Welbeto.TPDataTier;
 
 namespace RalnoLix.Data
 {
