@@ -121,6 +121,8 @@ namespace RalnoLix.Data
 			{
 				throw new BSTierException("Failed to get a valid database provider");
 			}
+
+			mProviderExport.NewConnection(dbCon);
 		}
 
         public IDataSourceUser GetDataSourceUser()
