@@ -70,7 +70,7 @@ namespace HostExample
 			return (0);
 		}
 
-		static void Load(BSTier tier, string file)
+		static DBConnection Load(BSTier tier, string file)
 		{
 			DBConnection dbCon;
 			using (FileStream fs = File.OpenRead(file))
@@ -78,14 +78,21 @@ namespace HostExample
 				dbCon = (DBConnection)new BinaryFormatter().Deserialize(fs);
 			}
 			tier.EstablishProvider(dbCon);
+			return (dbCon);
 		}
 
 		static void Setup(BSTier tier, string file)
 		{
 			IBstAddInProviderSupplied supplied = (IBstAddInProviderSupplied)tier;
-			DBConnection dbCon = supplied.GetNewConnection();
-			dbCon.ConnectionHandler = SourceHandler.UDLSaved;
-			tier.EstablishProvider(dbCon);
+			DBConnection dbCon;
+			if (File.Exists(file))
+				dbCon = Load(tier, file);
+			else
+			{
+				dbCon = supplied.GetNewConnection();
+				dbCon.ConnectionHandler = SourceHandler.UDLSaved;
+				tier.EstablishProvider(dbCon);
+			}
 
 			IDataSourceUser page = supplied.GetDataSourceUser();
 			page.EditorInitialize(tier.GetProvider());
@@ -102,6 +109,7 @@ namespace HostExample
 			btnTest.Click += delegate
 			{
 				DBConnection testCon = supplied.GetNewConnection();
+				dbCon.CopyTo(testCon);
 				string msg = page.EditorTestInitialize(testCon);
 				if (msg == null)
 				{
