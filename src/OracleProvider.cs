@@ -618,14 +618,14 @@ namespace RalnoLix.Data
 
 					mInsertCmd = mCmdBldr.GetInsertCommand();
 
-					// wrap the column names that contain spaces in "[" & "]" in the insert command
+					// wrap the column names that contain spaces in double quotes in the insert command
 					if (dbColNamesWSpace != null && dbColNamesWSpace.Count > 0)
 					{
 						foreach (String colName in dbColNamesWSpace)
 						{
 							// Plain text replacement, so a name that also appears inside another
 							// column or parameter name is wrapped there too.
-							mInsertCmd.CommandText = mInsertCmd.CommandText.Replace(colName, String.Format("[{0}]", colName));
+							mInsertCmd.CommandText = mInsertCmd.CommandText.Replace(colName, String.Format("\"{0}\"", colName));
 						}
 					}
 				}

@@ -136,10 +136,12 @@ namespace RalnoLix.Data
 							tableName = oracleExportStr[0].TrimStart().TrimEnd();
 							columnName = oracleExportStr[1].TrimStart().TrimEnd();
 
-							//collect the column names that contain spaces
+							//collect the column names that contain spaces; Oracle reads such a name
+							//only in double quotes, which also makes it aliased below
 							if (columnName.IndexOf(' ') != -1)
 							{
 								colNamesWSpace.Add(columnName);
+								columnName = string.Format("\"{0}\"", columnName);
 							}
 
 
@@ -162,8 +164,9 @@ namespace RalnoLix.Data
 							{
 								// Aliasing makes the selected schema use the data table's column
 								// names, so adapter updates match the source columns to database
-								// columns.
-								fieldsInQuery.Add(string.Format("{0} AS {1}", columnName, oracleColStr));
+								// columns; the alias is double-quoted so Oracle keeps its case and
+								// spaces.
+								fieldsInQuery.Add(string.Format("{0} AS \"{1}\"", columnName, oracleColStr));
 							}
 						}
 					}

@@ -53,6 +53,26 @@ namespace RalnoLix.Data.Tests
 		}
 
 		[Fact]
+		public void ColumnNamesWithSpacesLandInTheTable()
+		{
+			using (TestHost host = new TestHost())
+			{
+				host.Execute("ALTER TABLE SAMPLES ADD COLUMN \"LAB NOTE\" TEXT");
+				ITableExport export = Export(host);
+				DataTable dt = Samples();
+				dt.Columns["SampleName"].ColumnName = "Sample Name";
+				Hashtable map = new Hashtable();
+				map["Sample Name"] = "SAMPLES:NAME";
+				map["Comment"] = "SAMPLES:LAB NOTE";
+
+				Assert.True(export.Export(dt, null, map));
+
+				Assert.Equal("S-1|c1,S-2|c2,S-3|c3", host.Execute(
+					"SELECT group_concat(NAME || '|' || \"LAB NOTE\") FROM (SELECT * FROM SAMPLES ORDER BY NAME)"));
+			}
+		}
+
+		[Fact]
 		public void MapNamingTwoTablesFailsAndNoMappedColumnGivesFalse()
 		{
 			using (TestHost host = new TestHost())
