@@ -301,8 +301,8 @@ namespace RalnoLix.Data
 
 					dataAdapter.Update(dataTable);
 
-					OracleCommand cmdMaxKey = new OracleCommand("SELECT @@IDENTITY", Connection);
-					newPrimaryKey = (int)cmdMaxKey.ExecuteScalar();
+					OracleCommand cmdMaxKey = new OracleCommand("SELECT MAX(" + PrimaryKey + ") FROM " + TableName, Connection);
+					newPrimaryKey = Convert.ToInt32(cmdMaxKey.ExecuteScalar());
 				}
 			}
 			catch (OracleException e)
@@ -350,9 +350,10 @@ namespace RalnoLix.Data
 				if (rows > 0)
 				{
 					DataRow dr = dataTable.Rows[0];
-					// Only the first matching row is read; the key column must hold an int or the
-					// cast throws, which is rethrown as DataTierException.
-					keyField = (int)dr[PrimaryKey];
+					// Only the first matching row is read; Oracle gives its numbers as decimals, so
+					// the key is converted, and a key that is no number throws, which is rethrown as
+					// DataTierException.
+					keyField = Convert.ToInt32(dr[PrimaryKey]);
 				}
 			}
 			catch (OracleException e)
